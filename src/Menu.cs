@@ -320,6 +320,8 @@ public class Menu : MonoBehaviour
                 }
                 joyX = (int)Mathf.Round(Screen.width - joyOtstup - 1.5f * joy_tol - joy_pus);
                 joyY = (int)Mathf.Round(Screen.height - joyOtstup - 1.5f * joy_tol - joy_pus);
+                // Not a slider change, so the 0 saved above stays.
+                tmpint = joy_tol;
             }
             if (tmpint != joy_tol)
             {

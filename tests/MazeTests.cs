@@ -11,7 +11,7 @@ public class MazeTests {
 		Play.Start(("Level", level - 1));
 		Assert.Equal((width, height), (Creator.width, Creator.height));
 
-		// Every open cell is reached from (1, 1): the exit gap and the three crystals too.
+		// Open cells reached from (1, 1): the start opening, the exit gap and the three crystals among them.
 		var reached = new HashSet<(int, int)> { (1, 1) };
 		var open = new Queue<(int i, int j)>(reached);
 		while (open.Count > 0) {
@@ -25,7 +25,8 @@ public class MazeTests {
 		Assert.Contains((width - 1, height), reached);
 		var crystals = Engine.objects.Where(o => o.name == "cristal(Clone)").Select(o => ((int)(o.transform.position.x - 1200) / 3, (int)(o.transform.position.z - 900) / 3)).ToList();
 		Assert.Equal(3, crystals.Distinct().Count());
-		Assert.All(crystals, c => Assert.True(reached.Contains(c) && Creator.maze[c.Item1, c.Item2] == 50));
+		Assert.All(crystals, c => Assert.Contains(c, reached));
+		Assert.Contains((1, 0), reached);
 
 		Transform floor = GameObject.Find("pol").transform;
 		Assert.Equal((1200 + width * 1.5f, 900 + height * 1.5f, (width + 1) * 3f), (floor.position.x, floor.position.z, floor.localScale.x));

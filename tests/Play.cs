@@ -26,6 +26,9 @@ static class Play {
 		Screen.height = 480;
 		Engine.sceneBuilder = Scene0.Build;
 		Engine.Load(0);
+		// The ball waits off the maze, so that what the random maze puts on the start cell does not
+		// fire before the test moves it.
+		Ball.transform.position = new Vector3(1000, 1, 990);
 		Frames(2);
 	}
 
@@ -40,11 +43,12 @@ static class Play {
 	// The control drawn last frame with this text (or kind), exact matches first.
 	public static Rect Control(string text) => GUI.drawn.Where(d => d.kind == text || d.text.Contains(text)).OrderBy(d => d.text != text).First().rect;
 
-	// Taps a control at a fraction of its width and height, and runs that frame.
+	// Taps a control at a fraction of its width and height, and runs that frame and the next, which
+	// draws what the tap led to.
 	public static void Tap(string text, float fx = 0.5f, float fy = 0.5f) {
 		Rect r = Control(text);
 		GUI.tap = new Vector2(r.x + r.width * fx, r.y + r.height * fy);
-		Engine.Frame();
+		Frames(2);
 	}
 
 	public static void StartGame(params (string key, int value)[] prefs) {

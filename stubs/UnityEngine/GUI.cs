@@ -50,10 +50,15 @@ namespace UnityEngine
 		public static bool Button(Rect position, Texture image) => Take("Button", position, image.name, out _);
 
 		public static float HorizontalSlider(Rect position, float value, float leftValue, float rightValue) =>
-			Take("Slider", position, value.ToString(), out Vector2 at) ? leftValue + (at.x - position.x) / position.width * (rightValue - leftValue) : value;
+			Take("Slider", position, value.ToString(), out Vector2 at) ? Along(at.x - position.x, position.width, position.height, leftValue, rightValue) : value;
 
 		public static float VerticalScrollbar(Rect position, float value, float size, float topValue, float bottomValue) =>
-			Take("Scrollbar", position, value.ToString(), out Vector2 at) ? topValue + (at.y - position.y) / position.height * (bottomValue - topValue) : value;
+			Take("Scrollbar", position, value.ToString(), out Vector2 at) ? Along(at.y - position.y, position.height, position.width, topValue, bottomValue) : value;
+
+		// The value under the tap: the thumb, as long as the control is thick, is centred on it, and
+		// its travel spans the values.
+		static float Along(float offset, float length, float thumb, float start, float end) =>
+			start + System.Math.Clamp((offset - thumb / 2) / (length - thumb), 0, 1) * (end - start);
 
 		// Recorded as the texts joined by |, the selected one in brackets.
 		public static int SelectionGrid(Rect position, int selected, string[] texts, int xCount)
