@@ -90,6 +90,19 @@ public class BallTests {
 	}
 
 	[Fact]
+	public void LastLevelWrapsToTheFirstAndShowsItsTimeInResults() {
+		Play.StartGame(("Level", 35), ("MAXLevel", 35));
+		Play.Frames(100);
+		Play.RollOnto(GameObject.Find("Finish"));
+		Play.Frames(1);
+		Assert.Equal((0, 35), (PlayerPrefs.GetInt("Level", -1), PlayerPrefs.GetInt("MAXLevel", 0)));
+		Play.Tap("Levels");
+		Play.Tap("Results");
+		Play.Tap("Scrollbar", 0.5f, 0.99f);
+		Assert.True(Play.Shows("Level 36. Time: 00:02"));
+	}
+
+	[Fact]
 	public void DieZoneRestartsTheLevel() {
 		Play.StartGame();
 		int[,] maze = Creator.maze;
