@@ -74,12 +74,9 @@ namespace UnityEngine
 		// its collider has just come to overlap.
 		static void Physics()
 		{
-			float dt = Time.deltaTime;
 			foreach (Rigidbody body in objects.ToArray().Select(o => o.GetComponent<Rigidbody>()).Where(r => r != null))
 			{
-				body.velocity = (body.velocity + body.force * dt) * MathF.Max(0, 1 - body.drag * dt);
-				body.force = Vector3.zero;
-				body.transform.position += body.velocity * dt;
+				body.Step(Time.deltaTime);
 				Collider mine = body.collider;
 				foreach (GameObject o in objects.ToArray())
 				{

@@ -33,8 +33,8 @@ namespace UnityEngine
 	{
 		public string tag = "Untagged";
 		public Transform transform;
-		public readonly List<Component> components = new List<Component>();
-		public bool destroyed;
+		internal readonly List<Component> components = new List<Component>();
+		internal bool destroyed;
 
 		public GameObject(string name) : this(name, true)
 		{
@@ -120,7 +120,8 @@ namespace UnityEngine
 		}
 	}
 
-	public enum Space { World, Self }
+	// Only world space is used.
+	public enum Space { World }
 
 	public class Transform : Component
 	{
@@ -136,7 +137,7 @@ namespace UnityEngine
 
 		public void Rotate(Vector3 eulers, Space relativeTo)
 		{
-			rotation = relativeTo == Space.World ? Quaternion.Euler(eulers) * rotation : rotation * Quaternion.Euler(eulers);
+			rotation = Quaternion.Euler(eulers) * rotation;
 		}
 	}
 
@@ -211,22 +212,29 @@ namespace UnityEngine
 	// Plain physics: forces change the velocity, drag slows it, nothing blocks it.
 	public class Rigidbody : Component
 	{
+		const float drag = 2;
 		public Vector3 velocity;
-		public float drag = 2;
-		internal Vector3 force;
+		Vector3 force;
 
 		public void AddForce(Vector3 f)
 		{
 			force += f;
 		}
+
+		internal void Step(float dt)
+		{
+			velocity = (velocity + force * dt) * MathF.Max(0, 1 - drag * dt);
+			force = Vector3.zero;
+			transform.position += velocity * dt;
+		}
 	}
 
 	public enum QueueMode { CompleteOthers, PlayNow }
 
-	// A clip is only a name; each plays for `length` seconds of game time.
+	// A clip is only a name; each plays for a second of game time.
 	public class Animation : Component
 	{
-		public float length = 1;
+		const float length = 1;
 		public string[] queue = new string[0];
 		float time;
 
@@ -254,7 +262,7 @@ namespace UnityEngine
 
 	public class Camera : Component
 	{
-		public float fieldOfView = 60, nearClipPlane = 0.3f, farClipPlane = 1000;
+		const float fieldOfView = 60, near = 0.3f, far = 1000;
 		Matrix4x4? projection;
 
 		// Perspective from the field of view and the screen's aspect until a script sets its own.
@@ -266,7 +274,7 @@ namespace UnityEngine
 				{
 					return p;
 				}
-				float f = 1 / MathF.Tan(fieldOfView * Mathf.Deg2Rad / 2), n = nearClipPlane, r = farClipPlane;
+				float f = 1 / MathF.Tan(fieldOfView * Mathf.Deg2Rad / 2), n = near, r = far;
 				Matrix4x4 m = new Matrix4x4();
 				m[0] = f * Screen.height / Screen.width;
 				m[5] = f;
