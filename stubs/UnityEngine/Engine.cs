@@ -18,6 +18,7 @@ namespace UnityEngine
 		// Every object is awake after the scene is built, in creation order.
 		public static void Load(int level)
 		{
+			pendingLevel = null;
 			objects.Clear();
 			coroutines.Clear();
 			touching.Clear();
@@ -65,7 +66,6 @@ namespace UnityEngine
 			coroutines.RemoveAll(c => c.done || c.owner.gameObject.destroyed);
 			if (pendingLevel is int n)
 			{
-				pendingLevel = null;
 				Load(n);
 			}
 		}
