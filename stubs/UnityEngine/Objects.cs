@@ -262,7 +262,8 @@ namespace UnityEngine
 
 	public class Camera : Component
 	{
-		const float fieldOfView = 60, near = 0.3f, far = 1000;
+		// Field of view in degrees, near (n) and far (r) clip distances.
+		const float fieldOfView = 60, n = 0.3f, r = 1000;
 		Matrix4x4? projection;
 
 		// Perspective from the field of view and the screen's aspect until a script sets its own.
@@ -274,7 +275,7 @@ namespace UnityEngine
 				{
 					return p;
 				}
-				float f = 1 / MathF.Tan(fieldOfView * Mathf.Deg2Rad / 2), n = near, r = far;
+				float f = 1 / MathF.Tan(fieldOfView * Mathf.Deg2Rad / 2);
 				Matrix4x4 m = new Matrix4x4();
 				m[0] = f * Screen.height / Screen.width;
 				m[5] = f;
