@@ -1,5 +1,4 @@
 using System;
-using Boo.Lang.Runtime;
 
 using UnityEngine;
 
@@ -25,9 +24,9 @@ public class FinishTrigger : MonoBehaviour
 			}
 			// Best time is stored per completed level; unset times default to 100000, so any first
 			// run is saved.
-			if(!(Menu.levelsec >= PlayerPrefs.GetInt(RuntimeServices.op_Addition("TimeLevel", (object)Menu.userlevel), 100000)))
+			if(Menu.levelsec < PlayerPrefs.GetInt("TimeLevel" + Menu.userlevel, 100000))
 			{
-				PlayerPrefs.SetInt(RuntimeServices.op_Addition("TimeLevel", (object)Menu.userlevel), (int)Menu.levelsec);
+				PlayerPrefs.SetInt("TimeLevel" + Menu.userlevel, (int)Menu.levelsec);
 			}
 			// Reset before returning to scene 0 so the next level starts timing from zero.
 			Menu.levelsec = 0;
