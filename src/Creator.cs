@@ -87,17 +87,15 @@ public class Creator : MonoBehaviour
 		{
 			x_inter = 0;
 			y_inter = 0;
-			int tmp1;
-			tmp1 = dir;
-			if(tmp1 == 0)
+			if(dir == 0)
 			{
 				x_inter = 1;
 			}
-			else if(tmp1 == 1)
+			else if(dir == 1)
 			{
 				y_inter = 1;
 			}
-			else if(tmp1 == 2)
+			else if(dir == 2)
 			{
 				x_inter = -1;
 			}
@@ -117,8 +115,8 @@ public class Creator : MonoBehaviour
 				carve_maze(newx + x_inter, newy + y_inter);
 			}
 			
-			// Advances dir cyclically: 3 wraps to 0, since (3+1)/4 is 1 and 4-4 gives 0.
-			dir = dir + 1 - 4 * ((int)(Mathf.Floor((float)((dir + 1) / 4))));
+			// Advances dir cyclically: 3 wraps to 0.
+			dir = (dir + 1) % 4;
 		}
 	}
 	
@@ -169,8 +167,8 @@ public class Creator : MonoBehaviour
 		
 		// Size grows with level in steps of 2 so width and height stay even. Level 9:
 		// round(5)*2+12 gives width 22, round(3.75)*2+12 gives height 20.
-		width = (int)(Mathf.Round((float)(Menu.userlevel) / 1.8f) * 2 + 12);
-		height = (int)(Mathf.Round((float)(Menu.userlevel) / 2.4f) * 2 + 12);
+		width = (int)(Mathf.Round(Menu.userlevel / 1.8f) * 2 + 12);
+		height = (int)(Mathf.Round(Menu.userlevel / 2.4f) * 2 + 12);
 		// One extra row and column so indices 0..width and 0..height are valid.
 		maze = new int[width + 1, height + 1];
 		i = 0;
@@ -222,7 +220,7 @@ public class Creator : MonoBehaviour
 				criscnt++;
 				maze[tmpx, tmpy] = 50;
 				// Each cell is 3 world units, offset to the maze origin at 1200, 900.
-				pos = new Vector3(tmpx * 3 + 1200, cristal.position.y, (float)(tmpy * 3) + 900);
+				pos = new Vector3(tmpx * 3 + 1200, cristal.position.y, tmpy * 3 + 900);
 				rot = Quaternion.Euler(270, 0, 0);
 				Instantiate(cristal, pos, rot);
 			}
@@ -240,38 +238,38 @@ public class Creator : MonoBehaviour
 					// instead of a wall block.
 					if(UnityEngine.Random.Range(0, 100) == 50)
 					{
-						pos = new Vector3(i * 3 + 1200, box.position.y, (float)(j * 3) + 900);
+						pos = new Vector3(i * 3 + 1200, box.position.y, j * 3 + 900);
 						rot = Quaternion.Euler(0, 0, 0);
 						Instantiate(box, pos, rot);
 						tmpsel = UnityEngine.Random.Range(1, 5); // selects SF
 						if(tmpsel == 1)
 						{
-							pos = new Vector3(i * 3 + 1200, SfSpeed.position.y, (float)(j * 3) + 900);
+							pos = new Vector3(i * 3 + 1200, SfSpeed.position.y, j * 3 + 900);
 							rot = Quaternion.Euler(0, 0, 0);
 							Instantiate(SfSpeed, pos, rot);
 						}
 						if(tmpsel == 2)
 						{
-							pos = new Vector3(i * 3 + 1200, SfArmor.position.y, (float)(j * 3) + 900);
+							pos = new Vector3(i * 3 + 1200, SfArmor.position.y, j * 3 + 900);
 							rot = Quaternion.Euler(0, 0, 0);
 							Instantiate(SfArmor, pos, rot);
 						}
 						if(tmpsel == 3)
 						{
-							pos = new Vector3(i * 3 + 1200, zvezda3.position.y, (float)(j * 3) + 900);
+							pos = new Vector3(i * 3 + 1200, zvezda3.position.y, j * 3 + 900);
 							rot = Quaternion.Euler(0, 0, 0);
 							Instantiate(zvezda3, pos, rot);
 						}
 						if(tmpsel == 4)
 						{
-							pos = new Vector3(i * 3 + 1200, bomb.position.y, (float)(j * 3) + 900);
+							pos = new Vector3(i * 3 + 1200, bomb.position.y, j * 3 + 900);
 							rot = Quaternion.Euler(270, 0, 0);
 							Instantiate(bomb, pos, rot);
 						}
 					}
 					else
 					{
-						pos = new Vector3(i * 3 + 1200, stena.position.y, (float)(j * 3) + 900);
+						pos = new Vector3(i * 3 + 1200, stena.position.y, j * 3 + 900);
 						rot = Quaternion.Euler(0, 0, 0);
 						Instantiate(stena, pos, rot);
 					}
@@ -281,7 +279,7 @@ public class Creator : MonoBehaviour
 					// portal creator
 					if(UnityEngine.Random.Range(0, 100) == 50)
 					{
-						pos = new Vector3(i * 3 + 1200, portal.position.y, (float)(j * 3) + 900);
+						pos = new Vector3(i * 3 + 1200, portal.position.y, j * 3 + 900);
 						rot = Quaternion.Euler(0, 0, 0);
 						Instantiate(portal, pos, rot);
 					}
@@ -292,7 +290,7 @@ public class Creator : MonoBehaviour
 						// Marking the cell stops the later creators from stacking another item on
 						// it.
 						maze[i, j] = 10;
-						pos = new Vector3(i * 3 + 1200, zvezda1.position.y, (float)(j * 3) + 900);
+						pos = new Vector3(i * 3 + 1200, zvezda1.position.y, j * 3 + 900);
 						rot = Quaternion.Euler(0, 0, 0);
 						Instantiate(zvezda1, pos, rot);
 					}
@@ -301,7 +299,7 @@ public class Creator : MonoBehaviour
 					if(maze[i, j] == 0 && UnityEngine.Random.Range(0, 120) == 60)
 					{
 						maze[i, j] = 11;
-						pos = new Vector3(i * 3 + 1200, zvezda2.position.y, (float)(j * 3) + 900);
+						pos = new Vector3(i * 3 + 1200, zvezda2.position.y, j * 3 + 900);
 						rot = Quaternion.Euler(0, 0, 0);
 						Instantiate(zvezda2, pos, rot);
 					}
@@ -310,7 +308,7 @@ public class Creator : MonoBehaviour
 					if(maze[i, j] == 0 && UnityEngine.Random.Range(0, 80) == 40)
 					{
 						maze[i, j] = 12;
-						pos = new Vector3(i * 3 + 1200, bomb.position.y, (float)(j * 3) + 900);
+						pos = new Vector3(i * 3 + 1200, bomb.position.y, j * 3 + 900);
 						rot = Quaternion.Euler(270, 0, 0);
 						Instantiate(bomb, pos, rot);
 					}
@@ -322,7 +320,7 @@ public class Creator : MonoBehaviour
 						if(maze[i, j] == 0 && maze[i, j - 1] == 1 && maze[i - 1, j] != 13 && maze[i + 1, j] != 13 && maze[i, j - 1] != 13 && maze[i, j + 1] != 13)
 						{
 							maze[i, j] = 13;
-							pos = new Vector3(i * 3 + 1200, shupu.position.y, (float)(j * 3) + 900);
+							pos = new Vector3(i * 3 + 1200, shupu.position.y, j * 3 + 900);
 							rot = Quaternion.Euler(0, 0, 0);
 							Instantiate(shupu, pos, rot);
 						}
@@ -331,7 +329,7 @@ public class Creator : MonoBehaviour
 						if(maze[i, j] == 0 && maze[i, j + 1] == 1 && maze[i - 1, j] != 13 && maze[i + 1, j] != 13 && maze[i, j - 1] != 13 && maze[i, j + 1] != 13)
 						{
 							maze[i, j] = 13;
-							pos = new Vector3(i * 3 + 1200, shupu.position.y, (float)(j * 3) + 900);
+							pos = new Vector3(i * 3 + 1200, shupu.position.y, j * 3 + 900);
 							rot = Quaternion.Euler(0, 180, 0);
 							Instantiate(shupu, pos, rot);
 						}
@@ -340,7 +338,7 @@ public class Creator : MonoBehaviour
 						if(maze[i, j] == 0 && maze[i - 1, j] == 1 && maze[i - 1, j] != 13 && maze[i + 1, j] != 13 && maze[i, j - 1] != 13 && maze[i, j + 1] != 13)
 						{
 							maze[i, j] = 13;
-							pos = new Vector3(i * 3 + 1200, shupu.position.y, (float)(j * 3) + 900);
+							pos = new Vector3(i * 3 + 1200, shupu.position.y, j * 3 + 900);
 							rot = Quaternion.Euler(0, 90, 0);
 							Instantiate(shupu, pos, rot);
 						}
@@ -349,7 +347,7 @@ public class Creator : MonoBehaviour
 						if(maze[i, j] == 0 && maze[i + 1, j] == 1 && maze[i - 1, j] != 13 && maze[i + 1, j] != 13 && maze[i, j - 1] != 13 && maze[i, j + 1] != 13)
 						{
 							maze[i, j] = 13;
-							pos = new Vector3(i * 3 + 1200, shupu.position.y, (float)(j * 3) + 900);
+							pos = new Vector3(i * 3 + 1200, shupu.position.y, j * 3 + 900);
 							rot = Quaternion.Euler(0, 270, 0);
 							Instantiate(shupu, pos, rot);
 						}

@@ -96,7 +96,6 @@ namespace UnityEngine
 		public const float Rad2Deg = 180 / PI;
 		// Halves go to the even number, as the engine's Round does.
 		public static float Round(float f) => MathF.Round(f);
-		public static float Floor(float f) => MathF.Floor(f);
 		public static int FloorToInt(float f) => (int)MathF.Floor(f);
 		public static float Sign(float f) => f >= 0 ? 1 : -1;
 	}
