@@ -6,9 +6,6 @@ public class FollowTransform : MonoBehaviour {
 	public Transform targetTransform;
 	public bool faceForward;
 	private Transform thisTransform;
-	
-	public FollowTransform() {
-	}
 
 	public virtual void Start() {
 		thisTransform = transform;

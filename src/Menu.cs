@@ -231,17 +231,17 @@ public class Menu : MonoBehaviour
 
             // levelsec becomes mm:ss, for example 75.4 s gives "01:15"; minutes are not capped at
             // 59.
-            mm = (int)Mathf.FloorToInt(levelsec / 60);
+            mm = Mathf.FloorToInt(levelsec / 60);
             if (mm < 10) {
                 levelsectxt = "0" + mm + ":";
             } else {
                 levelsectxt = mm + ":";
             }
-            ss = (int)Mathf.FloorToInt(levelsec - (mm * 60));
+            ss = Mathf.FloorToInt(levelsec - (mm * 60));
             if (ss < 10) {
                 levelsectxt = levelsectxt + "0" + ss;
             } else {
-                levelsectxt = levelsectxt + string.Empty + ss;
+                levelsectxt = levelsectxt + ss;
             }
             
             // Joystick objects are hidden by moving X to 100 and shown at 0: type 0 and G-sensor
@@ -486,8 +486,7 @@ public class Menu : MonoBehaviour
                     int touchCount2 = Input.touchCount;
                     for (int j = 0; j < touchCount2; j++) {
                         Touch theTouch2 = Input.GetTouch(j);
-                        Vector2 point2 = new Vector2(theTouch2.position.x, Screen.height - theTouch2.position.y);
-                        BallController.x = BallController.x + theTouch2.deltaPosition.x * 0.15f;
+                            BallController.x = BallController.x + theTouch2.deltaPosition.x * 0.15f;
                         BallController.y = BallController.y - theTouch2.deltaPosition.y * 0.15f;
                     }
                 }
@@ -549,7 +548,7 @@ public class Menu : MonoBehaviour
                         // Shows levels up to one past the highest reached, so the next unplayed
                         // level is selectable.
                         if (tmplvl <= usermaxlevel + 1)  {
-                            if (GUI.Button(new Rect(centerX - Mathf.Round(btn_width / 6) * j + Mathf.Round(btn_width / 3), YPlace(i + 1, 7), Mathf.Round(btn_width / 6), btn_height), tmplvl + string.Empty)) {
+                            if (GUI.Button(new Rect(centerX - Mathf.Round(btn_width / 6) * j + Mathf.Round(btn_width / 3), YPlace(i + 1, 7), Mathf.Round(btn_width / 6), btn_height), tmplvl.ToString())) {
                                 userlevel = tmplvl - 1;//local value -1 levels 0...36
                                 PlayerPrefs.SetInt("Level", userlevel);
                                 // Selected level is saved first because scene 0 is reloaded and
@@ -591,17 +590,17 @@ public class Menu : MonoBehaviour
                     // as "No data".
                     if (PlayerPrefs.GetInt("TimeLevel" + i, 0) != 0) {
 
-                        mm = (int)Mathf.FloorToInt(PlayerPrefs.GetInt("TimeLevel" + i, 0) / 60);
+                        mm = Mathf.FloorToInt(PlayerPrefs.GetInt("TimeLevel" + i, 0) / 60);
                         if (mm < 10) {
                             tmpstr = "0" + mm + ":";
                         } else {
                             tmpstr = mm + ":";
                         }
-                        ss = (int)Mathf.FloorToInt(PlayerPrefs.GetInt("TimeLevel" + i, 0) - (mm * 60));
+                        ss = Mathf.FloorToInt(PlayerPrefs.GetInt("TimeLevel" + i, 0) - (mm * 60));
                         if (ss < 10) {
                             tmpstr = tmpstr + "0" + ss;
                         } else {
-                            tmpstr = tmpstr + string.Empty + ss;
+                            tmpstr = tmpstr + ss;
                         }
 
                     } else {
@@ -667,8 +666,5 @@ public class Menu : MonoBehaviour
 
         }
 
-    }
-
-    public virtual void Main() {
     }
 }
