@@ -411,9 +411,9 @@ public class Menu : MonoBehaviour
                     PlayerPrefs.SetInt("Money", PlayerPrefs.GetInt("Money", 0) - 800);
                     newpoz_i = 0;
                     newpoz_j = 0;
-                    // Retries random cells until one holds 0 in Creator.maze; row or column index
-                    // 0 is never accepted because newpoz_i == 0 keeps the loop going, and a maze
-                    // with no free cell outside column 0 would loop forever.
+                    // Retries random cells until one holds 0 in Creator.maze; column 0 is never
+                    // accepted because newpoz_i == 0 keeps the loop going, and a maze with no free
+                    // cell outside column 0 would loop forever.
                     while (newpoz_i == 0) {
                         tmp_i = UnityEngine.Random.Range(0,Creator.width);
                         tmp_j = UnityEngine.Random.Range(0, Creator.height);

@@ -28,7 +28,7 @@ public class PortalTrigger : MonoBehaviour {
 		if(collision.gameObject.tag == "Player"){
 			newpoz_i = 0;
 			newpoz_j = 0;
-			// Zero row means "not found yet", so a free cell in row 0 is never chosen.
+			// Zero column means "not found yet", so a free cell in column 0 is never chosen.
 			while(newpoz_i == 0){
 				tmp_i = Random.Range(0,Creator.width);
 				tmp_j = Random.Range(0,Creator.height);
