@@ -486,7 +486,7 @@ public class Menu : MonoBehaviour
                     int touchCount2 = Input.touchCount;
                     for (int j = 0; j < touchCount2; j++) {
                         Touch theTouch2 = Input.GetTouch(j);
-                            BallController.x = BallController.x + theTouch2.deltaPosition.x * 0.15f;
+                        BallController.x = BallController.x + theTouch2.deltaPosition.x * 0.15f;
                         BallController.y = BallController.y - theTouch2.deltaPosition.y * 0.15f;
                     }
                 }
